@@ -1,0 +1,29 @@
+using System.Net;
+using System.Drawing;
+using System;
+namespace TweetyBackup.Web {
+    public sealed class TwitpicHandler : TweetyBackup.Web.BaseWebClass {
+        private const string TWITPICBASEURLFULLIMAGE = "http://twitpic.com/show/full";
+
+        public TwitpicHandler() {
+        }
+
+        public static Image GetImageByTwitpicURL(string URL) {
+            try {
+                string surlres = TweetyBackup.Web.ShortURLResolver.ResolveURL(URL);
+
+                // Only the path and query of the resolved address are kept and appended to the
+                // full-image base, so the original host is discarded.
+                string realurl = TwitpicHandler.TWITPICBASEURLFULLIMAGE + new System.Uri(surlres).PathAndQuery;
+
+                HttpWebRequest req = WebRequest.Create(realurl) as HttpWebRequest;
+
+                return Image.FromStream(req.GetResponse().GetResponseStream());
+            } catch (Exception ex) {
+                ex.ToString();
+                // Returns null on any failure, so callers must check before using the image.
+                return null;
+            }
+        }
+    }
+}
