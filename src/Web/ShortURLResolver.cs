@@ -29,8 +29,10 @@ namespace TweetyBackup.Web {
                 req.AllowAutoRedirect = true;
                 req.MaximumAutomaticRedirections = 10;
 
-                // Only the response URI is read; the body is never consumed.
-                returnvar = req.GetResponse().ResponseUri.AbsoluteUri;
+                // Only the response URI is read; the response is closed at once.
+                using (WebResponse res = req.GetResponse()) {
+                    returnvar = res.ResponseUri.AbsoluteUri;
+                }
 
                 return returnvar;
             } catch (Exception ex) {

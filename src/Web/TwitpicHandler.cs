@@ -18,7 +18,11 @@ namespace TweetyBackup.Web {
 
                 HttpWebRequest req = WebRequest.Create(realurl) as HttpWebRequest;
 
-                return Image.FromStream(req.GetResponse().GetResponseStream());
+                // The picture is copied, so the response can be closed.
+                using (WebResponse res = req.GetResponse())
+                using (Image img = Image.FromStream(res.GetResponseStream())) {
+                    return new Bitmap(img);
+                }
             } catch (Exception ex) {
                 ex.ToString();
                 // Returns null on any failure, so callers must check before using the image.
