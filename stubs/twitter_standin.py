@@ -1,7 +1,7 @@
 """Stands in for the Twitter REST API (v1 statuses/user_timeline.json), the short-link hosts and
 twitpic.com, reached as an HTTP proxy. Serves the statuses in timelines.json and the pictures in
-twitpic/. Usage: python3 twitter_standin.py [port]"""
-import json, os, sys
+twitpic/, on 127.0.0.1:8123."""
+import json, os
 from http.server import BaseHTTPRequestHandler, ThreadingHTTPServer
 from urllib.parse import parse_qs, urlsplit
 
@@ -45,4 +45,4 @@ class Handler(BaseHTTPRequestHandler):
         self.wfile.write(body)
 
 
-ThreadingHTTPServer(("127.0.0.1", int(sys.argv[1]) if len(sys.argv) > 1 else 8123), Handler).serve_forever()
+ThreadingHTTPServer(("127.0.0.1", 8123), Handler).serve_forever()
