@@ -2,7 +2,7 @@ using System.Net;
 using System.Drawing;
 using System;
 namespace TweetyBackup.Web {
-    public sealed class TwitpicHandler : TweetyBackup.Web.BaseWebClass {
+    public sealed class TwitpicHandler : BaseWebClass {
         private const string TWITPICBASEURLFULLIMAGE = "http://twitpic.com/show/full";
 
         public TwitpicHandler() {
@@ -10,13 +10,13 @@ namespace TweetyBackup.Web {
 
         public static Image GetImageByTwitpicURL(string URL) {
             try {
-                string surlres = TweetyBackup.Web.ShortURLResolver.ResolveURL(URL);
+                string resolvedurl = ShortURLResolver.ResolveURL(URL);
 
                 // Only the path and query of the resolved address are kept and appended to the
                 // full-image base, so the original host is discarded.
-                string realurl = TwitpicHandler.TWITPICBASEURLFULLIMAGE + new System.Uri(surlres).PathAndQuery;
+                string realurl = TWITPICBASEURLFULLIMAGE + new Uri(resolvedurl).PathAndQuery;
 
-                HttpWebRequest req = WebRequest.Create(realurl) as HttpWebRequest;
+                WebRequest req = WebRequest.Create(realurl);
 
                 // The picture is copied, so the response can be closed.
                 using (WebResponse res = req.GetResponse())
