@@ -21,7 +21,6 @@ namespace TweetyBackup.Web {
         /// </returns>
         public static string ResolveURL(string ShortenedURL) {
             try {
-                string returnvar = string.Empty;
                 HttpWebRequest req = WebRequest.Create(ShortenedURL) as HttpWebRequest;
 
                 // Following redirects makes the response URI the final target rather than the
@@ -31,10 +30,8 @@ namespace TweetyBackup.Web {
 
                 // Only the response URI is read; the response is closed at once.
                 using (WebResponse res = req.GetResponse()) {
-                    returnvar = res.ResponseUri.AbsoluteUri;
+                    return res.ResponseUri.AbsoluteUri;
                 }
-
-                return returnvar;
             } catch (Exception ex) {
                 ex.ToString();
                 // Any failure, including a malformed URL, falls back to the input unchanged, so
