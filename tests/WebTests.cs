@@ -7,7 +7,7 @@ namespace TweetyBackup.Tests {
     // Needs the Twitter stand-in as http_proxy (test.sh).
     public class WebTests {
         // A response left open keeps one of the few connections to the proxy, so a later call waits for one.
-        static async Task RunSixTimesWithoutWaiting(Action calls) {
+        static async Task RunSixTimesWithin30Seconds(Action calls) {
             Task run = Task.Run(() => { for (int i = 0; i < 6; i++) calls(); });
             Assert.Same(run, await Task.WhenAny(run, Task.Delay(30000)));
             await run;
@@ -15,7 +15,7 @@ namespace TweetyBackup.Tests {
 
         [Fact]
         public async Task ResolveURLFollowsEveryShortLinkInOneProcess() {
-            await RunSixTimesWithoutWaiting(() => {
+            await RunSixTimesWithin30Seconds(() => {
                 Assert.Equal("http://example.com/backups", ShortURLResolver.ResolveURL("http://t.co/a1"));
                 Assert.Equal("http://twitpic.com/1abc", ShortURLResolver.ResolveURL("http://t.co/a2"));
                 Assert.Equal("http://example.org/xml", ShortURLResolver.ResolveURL("http://bit.ly/b3"));
@@ -26,7 +26,7 @@ namespace TweetyBackup.Tests {
 
         [Fact]
         public async Task GetImageByTwitpicURLGivesThePictureOrNull() {
-            await RunSixTimesWithoutWaiting(() => {
+            await RunSixTimesWithin30Seconds(() => {
                 using (System.Drawing.Image picture = TwitpicHandler.GetImageByTwitpicURL("http://t.co/a2")) {
                     Assert.Equal(4, picture.Width);
                     Assert.Equal(3, picture.Height);
